@@ -19,19 +19,25 @@ public class ChallanTests
         });
     }
 
-    const string Challan = "SELECT ChallanID, CustID, Challan_Description, DATE_FORMAT(Cust_ChallanDate, '%Y-%m-%d'), DATE_FORMAT(ReportDeliveryDate, '%Y-%m-%d'), Priority FROM tbChallanMaster WHERE Cust_Challanno = @p0";
-
-    [Fact]
-    public async Task SaveWritesTheChallanOnceAndOnlyForACustomer()
+    static async Task<Browser> SavedWithTwoWitnessesAndTwoItems(string customer, string number)
     {
-        string number = NewNumber();
         Browser browser = await Browser.SignedIn();
         await browser.Get("frmChallanMaster.aspx");
         await AddWitness(browser, "Ann");
         await AddWitness(browser, "Bob");
         await AddItem(browser, "Pump", "Blue", "3", true);
         await AddItem(browser, "Valve", "Red", "5", false);
-        await Save(browser, "1", number, "12/3/2026", "12/20/2026");
+        await Save(browser, customer, number, "12/3/2026", "12/20/2026");
+        return browser;
+    }
+
+    const string Challan = "SELECT ChallanID, CustID, Challan_Description, DATE_FORMAT(Cust_ChallanDate, '%Y-%m-%d'), DATE_FORMAT(ReportDeliveryDate, '%Y-%m-%d'), Priority FROM tbChallanMaster WHERE Cust_Challanno = @p0";
+
+    [Fact]
+    public async Task SaveWritesTheChallanOnceAndOnlyForACustomer()
+    {
+        string number = NewNumber();
+        Browser browser = await SavedWithTwoWitnessesAndTwoItems("1", number);
         Assert.Contains("alert('New Record Saved Successfully. ');window.location.href='frmChallanList.aspx';", browser.Html);
 
         string id = Assert.Single(Browser.Query(Challan, number)).Split('|')[0];
@@ -63,12 +69,7 @@ public class ChallanTests
     public async Task ChallanOpenedFromTheListIsUpdated()
     {
         string number = NewNumber();
-        Browser browser = await Browser.SignedIn();
-        await browser.Get("frmChallanMaster.aspx");
-        await AddWitness(browser, "Ann");
-        await AddWitness(browser, "Bob");
-        await AddItem(browser, "Pump", "Blue", "3", true);
-        await Save(browser, "2", number, "12/3/2026", "12/20/2026");
+        Browser browser = await SavedWithTwoWitnessesAndTwoItems("2", number);
         string id = Browser.Query(Challan, number)[0].Split('|')[0];
 
         await browser.Get("frmChallanList.aspx");
@@ -82,7 +83,7 @@ public class ChallanTests
         Assert.StartsWith("12/3/2026 ", fields["txtCustChallanDate"]);
         Assert.StartsWith("12/20/2026 ", fields["txtReportDeliveryDate"]);
         Assert.Equal(new[] { "Edit | Ann | Delete", "Edit | Bob | Delete" }, browser.Grid("Grdwitness"));
-        Assert.Equal(new[] { "Edit | Pump | Blue | 3 | 1 | Delete" }, browser.Grid("GrdItem"));
+        Assert.Equal(new[] { "Edit | Pump | Blue | 3 | 1 | Delete", "Edit | Valve | Red | 5 | 0 | Delete" }, browser.Grid("GrdItem"));
         Assert.Contains("value=\"Update\" id=\"btnSaveUser\"", browser.Html);
 
         await browser.Post(new(), "Grdwitness", "Edit$1");
@@ -94,7 +95,7 @@ public class ChallanTests
 
         Assert.Equal($"{id}|2|second|2026-12-03|2026-12-20|1", Assert.Single(Browser.Query(Challan, number)));
         Assert.Equal(new[] { "Ann", "Bobby", "Carl" }, Browser.Query("SELECT Witness FROM tbWitness WHERE ChallanID = @p0 ORDER BY WitnessID", id));
-        Assert.Equal(new[] { "Pump|3|1", "Hose|1|0" }, Browser.Query("SELECT ItemNm, Quantity, Returnable FROM tbChallanItem WHERE ChallanID = @p0 ORDER BY ItemID", id));
+        Assert.Equal(new[] { "Pump|3|1", "Valve|5|0", "Hose|1|0" }, Browser.Query("SELECT ItemNm, Quantity, Returnable FROM tbChallanItem WHERE ChallanID = @p0 ORDER BY ItemID", id));
         Assert.Equal(new[] { "1|2|Update tbChallanMaster" }, Browser.Query("SELECT UserID, ActionComment, Operation FROM tbAuditData WHERE ActionCategory = 2 AND RecordID = @p0", id));
     }
 }
