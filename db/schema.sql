@@ -60,10 +60,10 @@ CREATE TABLE IF NOT EXISTS tbAuditData (
 
 DELIMITER $$
 
--- The page's dates: 'M/d/yyyy h:mm:ss tt', sometimes followed by one more time. NULL when empty.
+-- The page's dates: 'M/d/yyyy h:mm:ss tt'. NULL when empty.
 DROP FUNCTION IF EXISTS fnToDate $$
 CREATE FUNCTION fnToDate(DateText VARCHAR(60)) RETURNS DATETIME DETERMINISTIC
-  RETURN STR_TO_DATE(SUBSTRING_INDEX(TRIM(DateText), ' ', 3), '%c/%e/%Y %r') $$
+  RETURN STR_TO_DATE(TRIM(DateText), '%c/%e/%Y %r') $$
 
 DROP PROCEDURE IF EXISTS sp_UserLogin $$
 CREATE PROCEDURE sp_UserLogin(UserNm VARCHAR(50), Password VARCHAR(100))
@@ -81,6 +81,7 @@ BEGIN
 END $$
 
 -- ResultId 1: written, 2: another challan of the customer has the number. OutParaID: the challan.
+-- Flag 4 also clears the challan's witnesses and items: the page then sends back all it still lists.
 DROP PROCEDURE IF EXISTS sp_tbChallanMaster $$
 CREATE PROCEDURE sp_tbChallanMaster(flag INT, ChallanID INT, ChallanDate DATETIME, CustID VARCHAR(20),
   Cust_Challanno VARCHAR(50), Cust_ChallanDate VARCHAR(60), Challan_Description VARCHAR(500),
@@ -106,11 +107,13 @@ BEGIN
       c.Cust_ChallanDate = fnToDate(Cust_ChallanDate), c.Challan_Description = Challan_Description,
       c.ReportDeliveryDate = fnToDate(ReportDeliveryDate), c.Priority = Priority
     WHERE c.ChallanID = ChallanID;
+    DELETE FROM tbWitness WHERE tbWitness.ChallanID = ChallanID;
+    DELETE FROM tbChallanItem WHERE tbChallanItem.ChallanID = ChallanID;
     SET ResultId = 1, OutParaID = ChallanID, OutParaTable = 'Update tbChallanMaster';
   END IF;
 END $$
 
--- Flag 4: ID 0 inserts under the challan, any other ID updates that row.
+-- Flag 4: ID 0 inserts under the challan, any other ID writes that row back under its ID.
 DROP PROCEDURE IF EXISTS sp_tbWitness $$
 CREATE PROCEDURE sp_tbWitness(flag INT, WitnessID VARCHAR(20), ChallanID INT, Witness VARCHAR(100),
   OUT ResultId INT, OUT OutParaID VARCHAR(150), OUT OutParaTable VARCHAR(150))
@@ -121,7 +124,7 @@ BEGIN
     INSERT INTO tbWitness (ChallanID, Witness) VALUES (ChallanID, Witness);
     SET ResultId = 1, OutParaID = LAST_INSERT_ID(), OutParaTable = 'Insert tbWitness';
   ELSEIF flag = 4 THEN
-    UPDATE tbWitness w SET w.Witness = Witness WHERE w.WitnessID = WitnessID;
+    INSERT INTO tbWitness (WitnessID, ChallanID, Witness) VALUES (WitnessID, ChallanID, Witness);
     SET ResultId = 1, OutParaID = WitnessID, OutParaTable = 'Update tbWitness';
   END IF;
 END $$
@@ -139,8 +142,8 @@ BEGIN
     VALUES (ChallanID, ItemNm, ItemDescription, Qty, Returnable);
     SET ResultId = 1, OutParaID = LAST_INSERT_ID(), OutParaTable = 'Insert tbChallanItem';
   ELSEIF flag = 4 THEN
-    UPDATE tbChallanItem i SET i.ItemNm = ItemNm, i.ItemDesc = ItemDescription, i.Quantity = Qty,
-      i.Returnable = Returnable WHERE i.ItemID = ItemID;
+    INSERT INTO tbChallanItem (ItemID, ChallanID, ItemNm, ItemDesc, Quantity, Returnable)
+    VALUES (ItemID, ChallanID, ItemNm, ItemDescription, Qty, Returnable);
     SET ResultId = 1, OutParaID = ItemID, OutParaTable = 'Update tbChallanItem';
   END IF;
 END $$

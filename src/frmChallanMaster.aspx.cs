@@ -867,10 +867,11 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
             if (ds.Tables[0].Rows.Count > 0)
             {
                 txtCustChallanNo.Text = Convert.ToString(ds.Tables[0].Rows[0]["Cust_Challanno"]);
-                // The dates are shown as the database value converted to text, time part included.
-                txtCustChallanDate.Text = Convert.ToString(ds.Tables[0].Rows[0]["Cust_ChallanDate"]);
+                // The dates are shown as the short date alone, as entered, because the update
+                // appends the time of day again.
+                txtCustChallanDate.Text = String.Format("{0:d}", ds.Tables[0].Rows[0]["Cust_ChallanDate"]);
                 txtChallanDescription.Text = Convert.ToString(ds.Tables[0].Rows[0]["Challan_Description"]);
-                txtReportDeliveryDate.Text = Convert.ToString(ds.Tables[0].Rows[0]["ReportDeliveryDate"]);
+                txtReportDeliveryDate.Text = String.Format("{0:d}", ds.Tables[0].Rows[0]["ReportDeliveryDate"]);
                 if (Convert.ToString(ds.Tables[0].Rows[0]["Priority"]) == "1")
                 {
                     rdbtn_High.Checked = true;

@@ -80,22 +80,23 @@ public class ChallanTests
         Dictionary<string, string> fields = browser.Fields();
         Assert.Equal(new[] { number, "first", "2", "rdbtn_High" },
             new[] { fields["txtCustChallanNo"], fields["txtChallanDescription"].Trim(), fields["ddlcustomer"], fields["Priority"] });
-        Assert.StartsWith("12/3/2026 ", fields["txtCustChallanDate"]);
-        Assert.StartsWith("12/20/2026 ", fields["txtReportDeliveryDate"]);
+        Assert.Equal(new[] { "12/3/2026", "12/20/2026" }, new[] { fields["txtCustChallanDate"], fields["txtReportDeliveryDate"] });
         Assert.Equal(new[] { "Edit | Ann | Delete", "Edit | Bob | Delete" }, browser.Grid("Grdwitness"));
         Assert.Equal(new[] { "Edit | Pump | Blue | 3 | 1 | Delete", "Edit | Valve | Red | 5 | 0 | Delete" }, browser.Grid("GrdItem"));
         Assert.Contains("value=\"Update\" id=\"btnSaveUser\"", browser.Html);
 
         await browser.Post(new(), "Grdwitness", "Edit$1");
         await browser.Post(new() { [browser.NameEndingWith("txtGrdWitness")] = "Bobby" }, browser.UpdateTarget("Grdwitness"));
+        await browser.Post(new(), "Grdwitness", "Delete$0");
         await AddWitness(browser, "Carl");
+        await browser.Post(new(), "GrdItem", "Delete$1");
         await AddItem(browser, "Hose", "Green", "1", false);
         await browser.Post(new() { ["txtChallanDescription"] = "second", ["btnSaveUser"] = "Update" });
         Assert.Contains("alert('Challan Updated Successfully. ');window.location.href='frmChallanList.aspx';", browser.Html);
 
         Assert.Equal($"{id}|2|second|2026-12-03|2026-12-20|1", Assert.Single(Browser.Query(Challan, number)));
-        Assert.Equal(new[] { "Ann", "Bobby", "Carl" }, Browser.Query("SELECT Witness FROM tbWitness WHERE ChallanID = @p0 ORDER BY WitnessID", id));
-        Assert.Equal(new[] { "Pump|3|1", "Valve|5|0", "Hose|1|0" }, Browser.Query("SELECT ItemNm, Quantity, Returnable FROM tbChallanItem WHERE ChallanID = @p0 ORDER BY ItemID", id));
+        Assert.Equal(new[] { "Bobby", "Carl" }, Browser.Query("SELECT Witness FROM tbWitness WHERE ChallanID = @p0 ORDER BY WitnessID", id));
+        Assert.Equal(new[] { "Pump|3|1", "Hose|1|0" }, Browser.Query("SELECT ItemNm, Quantity, Returnable FROM tbChallanItem WHERE ChallanID = @p0 ORDER BY ItemID", id));
         Assert.Equal(new[] { "1|2|Update tbChallanMaster" }, Browser.Query("SELECT UserID, ActionComment, Operation FROM tbAuditData WHERE ActionCategory = 2 AND RecordID = @p0", id));
     }
 }
