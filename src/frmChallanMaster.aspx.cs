@@ -115,7 +115,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         {
             // Only an Action=Edit query string keeps the challan ID already in Session. Any other
             // request is treated as a new challan.
-            if (Convert.ToString(Request.QueryString["Action"]) != "" && Convert.ToString(Request.QueryString["Action"]) == "Edit")
+            if (Request.QueryString["Action"] != "" && Request.QueryString["Action"] == "Edit")
             {
                 btnSaveUser.Text = "Update";
             }
@@ -619,11 +619,11 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         // The entered date gets the current time of day appended, in the server culture's long
         // time format. The procedure therefore receives one date-time string, for example the
         // entered date followed by a space and the long time.
-        strchallandate = txtCustChallanDate.Text.ToString() + " " + strtime.ToString();
+        strchallandate = txtCustChallanDate.Text + " " + strtime;
 
         string strdeliverydate;
         string strtime1 = DateTime.Now.ToLongTimeString();
-        strdeliverydate = txtReportDeliveryDate.Text.ToString() + " " + strtime1.ToString();
+        strdeliverydate = txtReportDeliveryDate.Text + " " + strtime1;
 
         // Low, or no selection, gives priority 0. Only High gives 1.
         int priority = 0;
@@ -636,7 +636,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
             priority = 0;
         }
 
-        if (ddlcustomer.SelectedValue.ToString() != "Select")
+        if (ddlcustomer.SelectedValue != "Select")
         {
             {
                 dbobj.dbManager.Open();
@@ -662,11 +662,11 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                 // ID and Parameters[13] holds the operation text.
                 if (Convert.ToUInt32(dbobj.dbManager.Parameters[11].Value) == 1)
                 {
-                    if (Convert.ToString(dbobj.dbManager.Parameters[12].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[12].Value.ToString().Trim() != "")
                     {
-                        newChallanId = Convert.ToInt32(Convert.ToString(dbobj.dbManager.Parameters[12].Value.ToString().Trim()));
+                        newChallanId = Convert.ToInt32(dbobj.dbManager.Parameters[12].Value.ToString().Trim());
                     }
-                    if (Convert.ToString(dbobj.dbManager.Parameters[13].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[13].Value.ToString().Trim() != "")
                     {
                         stroperation = dbobj.dbManager.Parameters[13].Value.ToString().Trim();
                     }
@@ -727,7 +727,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                 dbobj.dbManager.AddParameters(2, "@ChallanID", challanid, "Input", 0);
                 dbobj.dbManager.AddParameters(3, "@ItemNm", Convert.ToString(dtItem.Rows[i]["ItemNm"]), "Input", 0);
                 dbobj.dbManager.AddParameters(4, "@ItemDescription", Convert.ToString(dtItem.Rows[i]["ItemDesc"]), "Input", 0);
-                dbobj.dbManager.AddParameters(5, "@Qty", Convert.ToString((dtItem.Rows[i]["Quantity"])), "Input", 0);
+                dbobj.dbManager.AddParameters(5, "@Qty", Convert.ToString(dtItem.Rows[i]["Quantity"]), "Input", 0);
                 dbobj.dbManager.AddParameters(6, "@Returnable", Convert.ToString(dtItem.Rows[i]["Returnable"]), "Input", 0);
                 dbobj.dbManager.AddParameters(7, "@ResultId", 0, "Output", 0);
                 dbobj.dbManager.AddParameters(8, "@OutParaID", "inoutparam", "Output", 150);
@@ -735,13 +735,13 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                 dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbChallanItem");
                 // ResultId "1" means the item was stored, and Parameters[8] carries its new ID for
                 // the audit. Otherwise the audit entry uses ID 0 and the NoComments code.
-                if (Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()) == "1")
+                if (dbobj.dbManager.Parameters[7].Value.ToString().Trim() == "1")
                 {
-                    if (Convert.ToString(dbobj.dbManager.Parameters[8].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[8].Value.ToString().Trim() != "")
                     {
-                        challanitemid = Convert.ToInt32(Convert.ToString(dbobj.dbManager.Parameters[8].Value.ToString().Trim()));
+                        challanitemid = Convert.ToInt32(dbobj.dbManager.Parameters[8].Value.ToString().Trim());
                     }
-                    if (Convert.ToString(dbobj.dbManager.Parameters[9].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[9].Value.ToString().Trim() != "")
                     {
                         stroperation = dbobj.dbManager.Parameters[9].Value.ToString().Trim();
                     }
@@ -789,9 +789,9 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                 dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", "Output", 150);
                 dbobj.dbManager.AddParameters(6, "@OutParaTable", "inoutparam", "Output", 150);
                 dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbWitness");
-                if (Convert.ToString(dbobj.dbManager.Parameters[4].Value.ToString().Trim()) == "1")
+                if (dbobj.dbManager.Parameters[4].Value.ToString().Trim() == "1")
                 {
-                    if (Convert.ToString(dbobj.dbManager.Parameters[6].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() != "")
                     {
                         stroperation = dbobj.dbManager.Parameters[6].Value.ToString().Trim();
                     }
@@ -984,11 +984,11 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         string operationMsg = string.Empty;
         string strchallandate;
         string strtime = DateTime.Now.ToLongTimeString();
-        strchallandate = txtCustChallanDate.Text.ToString() + " " + strtime.ToString();
+        strchallandate = txtCustChallanDate.Text + " " + strtime;
 
         string strdeliverydate;
         string strtime1 = DateTime.Now.ToLongTimeString();
-        strdeliverydate = txtReportDeliveryDate.Text.ToString() + " " + strtime1.ToString();
+        strdeliverydate = txtReportDeliveryDate.Text + " " + strtime1;
 
         int priority = 0;
         if (rdbtn_High.Checked)
@@ -1000,7 +1000,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
             priority = 0;
         }
 
-        if (ddlcustomer.SelectedValue.ToString() != "Select")
+        if (ddlcustomer.SelectedValue != "Select")
         {
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(14);
@@ -1024,11 +1024,11 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
             // same slot the insert uses.
             if (Convert.ToUInt32(dbobj.dbManager.Parameters[11].Value) == 1)
             {
-                if (Convert.ToString(dbobj.dbManager.Parameters[12].Value.ToString().Trim()) != "")
+                if (dbobj.dbManager.Parameters[12].Value.ToString().Trim() != "")
                 {
-                    newChallanId = Convert.ToInt32(Convert.ToString(dbobj.dbManager.Parameters[12].Value.ToString().Trim()));
+                    newChallanId = Convert.ToInt32(dbobj.dbManager.Parameters[12].Value.ToString().Trim());
                 }
-                if (Convert.ToString(dbobj.dbManager.Parameters[13].Value.ToString().Trim()) != "")
+                if (dbobj.dbManager.Parameters[13].Value.ToString().Trim() != "")
                 {
                     stroperation = dbobj.dbManager.Parameters[13].Value.ToString().Trim();
                 }
@@ -1083,19 +1083,19 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                 dbobj.dbManager.AddParameters(2, "@ChallanID", challanid, "Input", 0);
                 dbobj.dbManager.AddParameters(3, "@ItemNm", Convert.ToString(dtItem.Rows[i]["ItemNm"]), "Input", 0);
                 dbobj.dbManager.AddParameters(4, "@ItemDescription", Convert.ToString(dtItem.Rows[i]["ItemDesc"]), "Input", 0);
-                dbobj.dbManager.AddParameters(5, "@Qty", Convert.ToString((dtItem.Rows[i]["Quantity"])), "Input", 0);
+                dbobj.dbManager.AddParameters(5, "@Qty", Convert.ToString(dtItem.Rows[i]["Quantity"]), "Input", 0);
                 dbobj.dbManager.AddParameters(6, "@Returnable", Convert.ToString(dtItem.Rows[i]["Returnable"]), "Input", 0);
                 dbobj.dbManager.AddParameters(7, "@ResultId", 0, "Output", 0);
                 dbobj.dbManager.AddParameters(8, "@OutParaID", "inoutparam", "Output", 150);
                 dbobj.dbManager.AddParameters(9, "@OutParaTable", "inoutparam", "Output", 150);
                 dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbChallanItem");
-                if (Convert.ToString(dbobj.dbManager.Parameters[7].Value.ToString().Trim()) == "1")
+                if (dbobj.dbManager.Parameters[7].Value.ToString().Trim() == "1")
                 {
-                    if (Convert.ToString(dbobj.dbManager.Parameters[8].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[8].Value.ToString().Trim() != "")
                     {
-                        challanitemid = Convert.ToInt32(Convert.ToString(dbobj.dbManager.Parameters[8].Value.ToString().Trim()));
+                        challanitemid = Convert.ToInt32(dbobj.dbManager.Parameters[8].Value.ToString().Trim());
                     }
-                    if (Convert.ToString(dbobj.dbManager.Parameters[9].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[9].Value.ToString().Trim() != "")
                     {
                         stroperation = dbobj.dbManager.Parameters[9].Value.ToString().Trim();
                     }
@@ -1144,9 +1144,9 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                 dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", "Output", 150);
                 dbobj.dbManager.AddParameters(6, "@OutParaTable", "inoutparam", "Output", 150);
                 dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbWitness");
-                if (Convert.ToString(dbobj.dbManager.Parameters[4].Value.ToString().Trim()) == "1")
+                if (dbobj.dbManager.Parameters[4].Value.ToString().Trim() == "1")
                 {
-                    if (Convert.ToString(dbobj.dbManager.Parameters[6].Value.ToString().Trim()) != "")
+                    if (dbobj.dbManager.Parameters[6].Value.ToString().Trim() != "")
                     {
                         stroperation = dbobj.dbManager.Parameters[6].Value.ToString().Trim();
                     }
