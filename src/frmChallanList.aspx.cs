@@ -22,7 +22,6 @@ public class frmChallanList : System.Web.UI.Page
         }
         if (!Page.IsPostBack)
         {
-            DataSet ds = new DataSet();
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(14);
             dbobj.dbManager.AddParameters(0, "@flag", 2, "Input", 0);
@@ -39,7 +38,7 @@ public class frmChallanList : System.Web.UI.Page
             dbobj.dbManager.AddParameters(11, "@ResultId", 0, "Output", 0);
             dbobj.dbManager.AddParameters(12, "@OutParaID", "inoutparam", "Output", 150);
             dbobj.dbManager.AddParameters(13, "@OutParaTable", "inoutparam", "Output", 150);
-            ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanMaster");
+            DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanMaster");
             grdChallan.DataSource = ds.Tables[0];
             grdChallan.DataBind();
         }

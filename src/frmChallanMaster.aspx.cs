@@ -167,7 +167,6 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         }
         if (Convert.ToString(Session["ChallanItem"]) != "")
         {
-            dtItem = new DataTable();
             dtItem = (DataTable)Session["ChallanItem"];
             GrdItem.DataSource = dtItem;
             GrdItem.DataBind();
@@ -181,7 +180,6 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
     /// </summary>
     public void BindCustomer()
     {
-        DataSet ds = new DataSet();
         ddlcustomer.Items.Clear();
         dbobj.dbManager.Open();
         // The count passed here must match the highest parameter index plus one. This applies to
@@ -197,7 +195,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         dbobj.dbManager.AddParameters(7, "@ResultId", 0, "Output", 0);
         dbobj.dbManager.AddParameters(8, "@OutParaID", "inoutparam", "Output", 150);
         dbobj.dbManager.AddParameters(9, "@OutParaTable", "inoutparam", "Output", 150);
-        ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbCustMaster");
+        DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbCustMaster");
         if (ds.Tables.Count > 0)
         {
             if (ds.Tables[0].Rows.Count > 0)
@@ -270,9 +268,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
     /// </summary>
     public void fnSetGrdwitnessval()
     {
-        DataTable dtwitness = new DataTable();
-        dtwitness = (DataTable)Session["dtWitness"];
-        Grdwitness.DataSource = dtwitness;
+        Grdwitness.DataSource = Session["dtWitness"];
         Grdwitness.DataBind();
     }
 
@@ -282,8 +278,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
     /// </summary>
     protected void Grdwitness_RowDeleting(Object sender, GridViewDeleteEventArgs e)
     {
-        DataTable dtwitness = new DataTable();
-        dtwitness = (DataTable)Session["dtWitness"];
+        DataTable dtwitness = (DataTable)Session["dtWitness"];
         if (dtwitness.Rows.Count != 0)
         {
             // The grid row index is used directly as the table row index. This only holds while
@@ -333,8 +328,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
     protected void Grdwitness_RowEditing(Object sender, GridViewEditEventArgs e)
     {
 
-        DataTable dtwitness = new DataTable();
-        dtwitness = (DataTable)Session["dtWitness"];
+        DataTable dtwitness = (DataTable)Session["dtWitness"];
         if (dtwitness.Rows.Count != 0)
         {
             Grdwitness.EditIndex = e.NewEditIndex;
@@ -357,8 +351,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
     /// </summary>
     protected void Grdwitness_RowUpdating(Object sender, GridViewUpdateEventArgs e)
     {
-        DataTable dtwitness = new DataTable();
-        dtwitness = (DataTable)Session["dtWitness"];
+        DataTable dtwitness = (DataTable)Session["dtWitness"];
         // The ID is taken from the grid's DataKeys, so an existing witness keeps its database ID
         // and a new one stays "0".
         dtwitness.Rows[e.RowIndex]["WitnessID"] = Grdwitness.DataKeys[e.RowIndex].Value.ToString();
@@ -392,9 +385,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
     {
         if (Session["ChallanItem"] != null)
         {
-            DataTable dtUtilityItem = new DataTable();
-            dtUtilityItem = (DataTable)Session["ChallanItem"];
-            GrdItem.DataSource = dtUtilityItem;
+            GrdItem.DataSource = Session["ChallanItem"];
             GrdItem.DataBind();
         }
 
@@ -473,12 +464,9 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                     // grdbtn_No controls, so all other rows are skipped.
                     if (gr.RowType == DataControlRowType.DataRow && (gr.RowState & DataControlRowState.Edit) == DataControlRowState.Edit)
                     {
-                        RadioButton rdbtnyes = default(RadioButton);
-                        RadioButton rdbtnno = default(RadioButton);
-                        HiddenField hdnrdbtn = default(HiddenField);
-                        rdbtnyes = (RadioButton)GrdItem.Rows[gr.RowIndex].Cells[4].FindControl("grdbtn_Yes");
-                        rdbtnno = (RadioButton)GrdItem.Rows[gr.RowIndex].Cells[4].FindControl("grdbtn_No");
-                        hdnrdbtn = (HiddenField)GrdItem.Rows[gr.RowIndex].Cells[4].FindControl("hdnReturnable");
+                        RadioButton rdbtnyes = (RadioButton)GrdItem.Rows[gr.RowIndex].Cells[4].FindControl("grdbtn_Yes");
+                        RadioButton rdbtnno = (RadioButton)GrdItem.Rows[gr.RowIndex].Cells[4].FindControl("grdbtn_No");
+                        HiddenField hdnrdbtn = (HiddenField)GrdItem.Rows[gr.RowIndex].Cells[4].FindControl("hdnReturnable");
                         // "1" means returnable. Any other value, including empty, selects No.
                         if (hdnrdbtn.Value == "1")
                         {
@@ -622,8 +610,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         strchallandate = txtCustChallanDate.Text + " " + strtime;
 
         string strdeliverydate;
-        string strtime1 = DateTime.Now.ToLongTimeString();
-        strdeliverydate = txtReportDeliveryDate.Text + " " + strtime1;
+        strdeliverydate = txtReportDeliveryDate.Text + " " + strtime;
 
         // Low, or no selection, gives priority 0. Only High gives 1.
         int priority = 0;
@@ -672,10 +659,9 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                     }
 
                     clsFunction fn = new clsFunction();
-                    DateTime datetime = System.DateTime.Now;
                     // The audit time string has minutes only and uses a 12-hour clock with no
                     // AM/PM marker.
-                    string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                    string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                     fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.ChallanMaster), newChallanId, stroperation, Convert.ToInt32(clsFunction.eActionComment.InsertChallanMaster), "Received");
                     // Witnesses and items are saved only after the master succeeds, because both
                     // need newChallanId.
@@ -747,15 +733,13 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                     }
 
                     clsFunction fn = new clsFunction();
-                    DateTime datetime = System.DateTime.Now;
-                    string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                    string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                     fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.ChallanItem), challanitemid, stroperation, Convert.ToInt32(clsFunction.eActionComment.InsertChallanItem), "Received");
                 }
                 else
                 {
                     clsFunction fn = new clsFunction();
-                    DateTime datetime = System.DateTime.Now;
-                    string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                    string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                     fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.ChallanItem), challanitemid, stroperation, Convert.ToInt32(clsFunction.eActionComment.NoComments), "Received");
                 }
             }
@@ -797,8 +781,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                     }
 
                     clsFunction fn = new clsFunction();
-                    DateTime datetime = System.DateTime.Now;
-                    string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                    string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                     // Witness audit entries are keyed by the challan ID, because no witness ID is
                     // read back.
                     fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.Witness), challanid, stroperation, Convert.ToInt32(clsFunction.eActionComment.InsertWitness), "Received");
@@ -806,8 +789,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                 else
                 {
                     clsFunction fn = new clsFunction();
-                    DateTime datetime = System.DateTime.Now;
-                    string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                    string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                     fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.Witness), challanid, stroperation, Convert.ToInt32(clsFunction.eActionComment.NoComments), "Received");
                 }
             }
@@ -842,7 +824,6 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
     /// </summary>
     public void GetCustChallanDetails(int ChallanID)
     {
-        DataSet ds = new DataSet();
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(14);
         dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
@@ -861,7 +842,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         dbobj.dbManager.AddParameters(11, "@ResultId", 0, "Output", 0);
         dbobj.dbManager.AddParameters(12, "@OutParaID", "inoutparam", "Output", 150);
         dbobj.dbManager.AddParameters(13, "@OutParaTable", "inoutparam", "Output", 150);
-        ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanMaster");
+        DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanMaster");
         if (ds.Tables.Count > 0)
         {
             if (ds.Tables[0].Rows.Count > 0)
@@ -897,7 +878,6 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         DataTable dtwitness = new DataTable();
         dtwitness.Columns.Add("WitnessID", string.Empty.GetType());
         dtwitness.Columns.Add("Witness", string.Empty.GetType());
-        DataSet ds = new DataSet();
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(7);
         dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
@@ -907,7 +887,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         dbobj.dbManager.AddParameters(4, "@ResultId", 0, "Output", 0);
         dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", "Output", 150);
         dbobj.dbManager.AddParameters(6, "@OutParaTable", "inoutparam", "Output", 150);
-        ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbWitness");
+        DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbWitness");
         if (ds.Tables.Count > 0)
         {
             if (ds.Tables[0].Rows.Count > 0)
@@ -940,7 +920,6 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         dtItem.Columns.Add("ItemDesc", string.Empty.GetType());
         dtItem.Columns.Add("Quantity", string.Empty.GetType());
         dtItem.Columns.Add("Returnable", string.Empty.GetType());
-        DataSet ds = new DataSet();
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(10);
         dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
@@ -953,7 +932,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         dbobj.dbManager.AddParameters(7, "@ResultId", 0, "Output", 0);
         dbobj.dbManager.AddParameters(8, "@OutParaID", "inoutparam", "Output", 150);
         dbobj.dbManager.AddParameters(9, "@OutParaTable", "inoutparam", "Output", 150);
-        ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
+        DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
         if (ds.Tables.Count > 0)
         {
             if (ds.Tables[0].Rows.Count > 0)
@@ -987,8 +966,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         strchallandate = txtCustChallanDate.Text + " " + strtime;
 
         string strdeliverydate;
-        string strtime1 = DateTime.Now.ToLongTimeString();
-        strdeliverydate = txtReportDeliveryDate.Text + " " + strtime1;
+        strdeliverydate = txtReportDeliveryDate.Text + " " + strtime;
 
         int priority = 0;
         if (rdbtn_High.Checked)
@@ -1034,8 +1012,7 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                 }
 
                 clsFunction fn = new clsFunction();
-                DateTime datetime = System.DateTime.Now;
-                string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                 fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.UpdateChallanMaster), newChallanId, stroperation, Convert.ToInt32(clsFunction.eActionComment.UpdateChallanMaster), "Received");
                 // On update, items are written before witnesses, which is the reverse of the
                 // insert order.
@@ -1101,15 +1078,13 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                     }
 
                     clsFunction fn = new clsFunction();
-                    DateTime datetime = System.DateTime.Now;
-                    string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                    string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                     fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.ChallanItem), challanitemid, stroperation, Convert.ToInt32(clsFunction.eActionComment.InsertChallanItem), "Received");
                 }
                 else
                 {
                     clsFunction fn = new clsFunction();
-                    DateTime datetime = System.DateTime.Now;
-                    string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                    string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                     fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.ChallanItem), challanitemid, stroperation, Convert.ToInt32(clsFunction.eActionComment.NoComments), "Received");
                 }
             }
@@ -1152,15 +1127,13 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                     }
 
                     clsFunction fn = new clsFunction();
-                    DateTime datetime = System.DateTime.Now;
-                    string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                    string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                     fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.Witness), challanid, stroperation, Convert.ToInt32(clsFunction.eActionComment.InsertWitness), "Received");
                 }
                 else
                 {
                     clsFunction fn = new clsFunction();
-                    DateTime datetime = System.DateTime.Now;
-                    string strdatetime = datetime.ToString("MM/dd/yy hh:mm");
+                    string strdatetime = DateTime.Now.ToString("MM/dd/yy hh:mm");
                     fn.Insert_AuditData(Convert.ToInt32(Session["UserId"]), strdatetime, Convert.ToInt32(clsFunction.eActionCategory.Witness), challanid, stroperation, Convert.ToInt32(clsFunction.eActionComment.NoComments), "Received");
                 }
             }

@@ -18,12 +18,11 @@ public class frmLogin : System.Web.UI.Page
 
     protected void btnLogin_Click(object sender, EventArgs e)
     {
-        DataSet ds = new DataSet();
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(2);
         dbobj.dbManager.AddParameters(0, "@UserNm", txtUserName.Text.Trim(), "Input", 0);
         dbobj.dbManager.AddParameters(1, "@Password", txtPassword.Text, "Input", 0);
-        ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_UserLogin");
+        DataSet ds = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_UserLogin");
         if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
         {
             Session["UserId"] = ds.Tables[0].Rows[0]["UserID"];
