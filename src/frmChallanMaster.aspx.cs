@@ -311,11 +311,11 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
 
             // The backslash survives the C# string so the apostrophe is escaped inside the
             // generated JavaScript literal.
-            string CS = "Can\\'t delete this row..";
+            string alertMessage = "Can\\'t delete this row..";
 
-            string CSS = String.Format("alert('{0}');", CS);
+            string alertScript = String.Format("alert('{0}');", alertMessage);
 
-            System.Web.UI.ScriptManager.RegisterStartupScript(Page, Page.GetType(), "MyScript", CSS, true);
+            System.Web.UI.ScriptManager.RegisterStartupScript(Page, Page.GetType(), "MyScript", alertScript, true);
         }
 
     }
@@ -337,11 +337,11 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         else
         {
 
-            string CS = "Can\\'t Edit this row..";
+            string alertMessage = "Can\\'t Edit this row..";
 
-            string CSS = String.Format("alert('{0}');", CS);
+            string alertScript = String.Format("alert('{0}');", alertMessage);
 
-            System.Web.UI.ScriptManager.RegisterStartupScript(Page, Page.GetType(), "MyScript", CSS, true);
+            System.Web.UI.ScriptManager.RegisterStartupScript(Page, Page.GetType(), "MyScript", alertScript, true);
         }
     }
 
@@ -435,11 +435,11 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         else
         {
 
-            string CS = "Can\\'t delete this row..";
+            string alertMessage = "Can\\'t delete this row..";
 
-            string CSS = String.Format("alert('{0}');", CS);
+            string alertScript = String.Format("alert('{0}');", alertMessage);
 
-            System.Web.UI.ScriptManager.RegisterStartupScript(Page, Page.GetType(), "MyScript", CSS, true);
+            System.Web.UI.ScriptManager.RegisterStartupScript(Page, Page.GetType(), "MyScript", alertScript, true);
         }
     }
 
@@ -487,11 +487,11 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
         else
         {
 
-            string CS = "Can\\'t Edit this row..";
+            string alertMessage = "Can\\'t Edit this row..";
 
-            string CSS = String.Format("alert('{0}');", CS);
+            string alertScript = String.Format("alert('{0}');", alertMessage);
 
-            System.Web.UI.ScriptManager.RegisterStartupScript(Page, Page.GetType(), "MyScript", CSS, true);
+            System.Web.UI.ScriptManager.RegisterStartupScript(Page, Page.GetType(), "MyScript", alertScript, true);
         }
     }
 
@@ -677,8 +677,8 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
                 else if (Convert.ToUInt32(dbobj.dbManager.Parameters[11].Value) == 2)
                 {
                     operationMsg = "Record Already Exists. ";
-                    string msgToclient1 = "<script language=\"javascript\">" + "alert('" + operationMsg + "'); </script>";
-                    ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", msgToclient1, false);
+                    string msgToclient = "<script language=\"javascript\">" + "alert('" + operationMsg + "'); </script>";
+                    ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", msgToclient, false);
 
                 }
 
@@ -1026,8 +1026,8 @@ public class MasterForms_frmChallanMaster : System.Web.UI.Page
             else if (Convert.ToUInt32(dbobj.dbManager.Parameters[11].Value) == 2)
             {
                 operationMsg = "Record Already Exists. ";
-                string msgToclient1 = "<script language=\"javascript\">" + "alert('" + operationMsg + "'); </script>";
-                ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", msgToclient1, false);
+                string msgToclient = "<script language=\"javascript\">" + "alert('" + operationMsg + "'); </script>";
+                ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "UserMessage", msgToclient, false);
 
             }
 
